@@ -425,6 +425,7 @@ public class Refresh : MonoBehaviour {
 							}
 							if (hit.collider.tag == "Settings") {
 								
+								Application.LoadLevel("Settings");
 							}		
 						}
 					}
@@ -680,7 +681,7 @@ public class levelFailed : MonoBehaviour {
 
 	public void OnCollisionStay (Collision other)  {
 		if (!other.gameObject.CompareTag("parts0") && !other.gameObject.CompareTag("parts1") && other.gameObject.CompareTag("parts2")){
-
+			mainControllerCollide.isLevelFailed = true;
 		}
 		
 		
@@ -696,7 +697,7 @@ public class loadMenu : MonoBehaviour {
 		Application.LoadLevel (level);
 	}
 	
-	public void Main (){
+	public void Start (){
 		// Invoke finds Load by its string name, so renaming Load breaks this without a compile
 		// error.
 		Invoke ("Load", delay);
@@ -917,10 +918,7 @@ rocketParent = GameObject.FindWithTag("GrinBot");
 		
 	}
 
-	/// <summary>
-	/// Main is not a Unity message, so nothing in this class calls it by itself.
-	/// </summary>
-	public void Main () {
+	public void Awake () {
 		collideItemArray.push(false);
 		collideItemArray.push(false);
 		collideItemArray.push(false);
