@@ -338,7 +338,7 @@ namespace UnityEngine {
 
 	public enum KeyCode { None, Escape }
 
-	public enum Space { World, Self }
+	public enum Space { World }
 
 	public static class Input {
 		public static KeyCode key;
