@@ -292,10 +292,11 @@ namespace UnityEngine {
 				r.force = new Vector3(0, 0, 0);
 				Vector3 p = c.transform.position + r.velocity * dt;
 				float oldBottom = c.transform.position.y - c.size.y / 2, bottom = p.y - c.size.y / 2;
+				bool falling = r.velocity.y < 0;
 				foreach (Collider o in all) {
 					Vector3 q = o.transform.position;
 					float top = q.y + o.size.y / 2;
-					if (o != c && r.velocity.y < 0 && top <= oldBottom + 0.001f && top > bottom && Near(p.x - q.x, c.size.x, o.size.x, 0) && Near(p.z - q.z, c.size.z, o.size.z, 0)) {
+					if (o != c && falling && top <= oldBottom + 0.001f && top > bottom && Near(p.x - q.x, c.size.x, o.size.x, 0) && Near(p.z - q.z, c.size.z, o.size.z, 0)) {
 						bottom = top;
 						p.y = top + c.size.y / 2;
 						r.velocity = new Vector3(0, 0, 0);
