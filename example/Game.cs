@@ -46,6 +46,9 @@ public static class Game {
 
 	static void Menu() {
 		View();
+		GameObject music = Make("BGSound", "BGSound", 0, 0, 0, 0);
+		music.AddComponent<AudioSource>();
+		music.AddComponent<BGSound>();
 		Make("Menu", "Untagged", 0, 0, 0, 0).AddComponent<MenuScript>();
 		Button("PlayButton", 0, 6);
 		Button("NextButton", 0, 4);
@@ -145,9 +148,6 @@ public static class Game {
 		Scene("GrinBots2", Level);
 		Scene("info", Info);
 		Scene("Settings", Settings);
-		GameObject music = Make("BGSound", "BGSound", 0, 0, 0, 0);
-		music.AddComponent<AudioSource>();
-		music.AddComponent<BGSound>();
 		Engine.Load("SplashScreen");
 	}
 

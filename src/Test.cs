@@ -12,7 +12,12 @@ public class BGSound : MonoBehaviour {
 
 	public void Awake () {
 		// Keeps the music object alive across scene loads so playback is not cut by a level
-		// reload.
+		// reload. The copy that a later load of its scene brings is destroyed, so the music
+		// does not play over itself.
+		if (GameObject.FindGameObjectsWithTag("BGSound").Length > 1) {
+			Destroy(gameObject);
+			return;
+		}
 		DontDestroyOnLoad(GameObject.Find("BGSound").gameObject);
 	}
 
@@ -168,8 +173,8 @@ public class CountTimer : MonoBehaviour {
 		
 		}
 		// This fires half a second after the last texture (at 15 s), which gives the final frame
-		// time to show.
-		if (changeTime > 15.5f) {
+		// time to show, unless the level is already complete.
+		if (changeTime > 15.5f && mainControllerCollide.isGameComplete == false) {
 		mainControllerCollide.isLevelFailed = true;
 		
 				}
@@ -262,7 +267,8 @@ public class GuidedMissile : MonoBehaviour {
 		GameObject targetObject = GameObject.FindGameObjectWithTag("Destroyable");
 
 		// Each frame moves a Time.deltaTime fraction along a spherical arc about the world origin
-		// toward the first object tagged Destroyable.
+		// toward the first object tagged Destroyable, while one is left.
+		if (targetObject == null) return;
 		transform.position = Vector3.Slerp(transform.position, targetObject.transform.position, Time.deltaTime);
 
 		
@@ -573,7 +579,7 @@ public class clickDestroy : MonoBehaviour {
 	}
 
 	public void OnCollisionEnter(Collision col){
-		if (col.gameObject.name == "Bullet"){
+		if (col.gameObject.name.StartsWith("Bullet")){
 			Destroy(gameObject);
 		}
 	}

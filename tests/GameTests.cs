@@ -7,9 +7,11 @@ using Xunit;
 // so the tests stay in this one class and run one at a time.
 public class GameTests {
 	StringWriter output = new StringWriter();
+	StringWriter errors = new StringWriter();
 
 	public GameTests() {
 		Console.SetOut(output);
+		Console.SetError(errors);
 		Game.Begin();
 	}
 
@@ -67,6 +69,8 @@ public class GameTests {
 		PlayerPrefs.SetString("Music", "");
 		Do("wait 0.02");
 		Assert.True(music.GetComponent<AudioSource>().isPlaying);
+		Do("click Menu");
+		Assert.Equal(1, Named("BGSound"));
 	}
 
 	[Fact]
@@ -172,6 +176,8 @@ public class GameTests {
 		Do("wait 0.1");
 		Assert.NotEqual(offset, tail.offset.x);
 		Assert.True((Find("Bullet").transform.position - debris).magnitude < far);
+		Do("wait 13");
+		Assert.Equal(1, Count("load GrinBots1"));
 	}
 
 	[Fact]
@@ -197,6 +203,8 @@ public class GameTests {
 		Do("wait 0.02");
 		Assert.Null(Find("Junk1"));
 		Assert.NotNull(Find("JunkEffect"));
+		Do("click Junk2", "click Junk3", "wait 0.1");
+		Assert.Equal("", errors.ToString());
 	}
 
 	[Fact]
