@@ -345,7 +345,6 @@ public class Pause : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-        bool isPausedOrig = true;
 		// User presses the left mouse button
 		if (Input.GetMouseButtonDown(0)) {
 			RaycastHit hit = new RaycastHit();
@@ -365,10 +364,10 @@ public class Pause : MonoBehaviour {
 				isPaused = true;
 
 			} 
-		else if (hit.collider.tag == "Pause" && isPaused == isPausedOrig) {
+		else if (hit.collider.tag == "Pause" && isPaused == true) {
 
-				GameObject PauseControl2 = GameObject.FindGameObjectWithTag("Pause");	
-				PauseControl2.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", pauseTexture);	
+				GameObject PauseControl = GameObject.FindGameObjectWithTag("Pause");	
+				PauseControl.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", pauseTexture);	
 
 				Time.timeScale = 1;
 				isPaused = false;
@@ -865,27 +864,21 @@ public class mainControllerCollide : MonoBehaviour {
 	
 	// Update is called once per frame
 	public void Update () {
-        bool parts012 = true;
-
-        GameObject rocketParent = null;
-rocketParent = GameObject.FindWithTag("GrinBot");		
+		GameObject rocketParent = GameObject.FindWithTag("GrinBot");
 		GameObject factory = GameObject.FindWithTag("Factory");
 		
 		// Completion needs all three part flags set in the same frame. The parts are then
 		// destroyed and isGameComplete stays set until the next Start.
-		if (parts0Active == parts012 && parts1Active == parts012 && parts2Active == parts012) {
+		if (parts0Active == true && parts1Active == true && parts2Active == true) {
 						isGameComplete = true;
 
-						GameObject parts0 = null;
-						parts0 = GameObject.FindWithTag("parts0");
+						GameObject parts0 = GameObject.FindWithTag("parts0");
 						Destroy(parts0);
 						
-						GameObject parts1 = null;
-						parts1 = GameObject.FindWithTag("parts1");
+						GameObject parts1 = GameObject.FindWithTag("parts1");
 						Destroy(parts1);
 						
-						GameObject parts2 = null;
-						parts2 = GameObject.FindWithTag("parts2");
+						GameObject parts2 = GameObject.FindWithTag("parts2");
 						Destroy(parts2);
 
 
@@ -1103,8 +1096,7 @@ public class rocketLaunch : MonoBehaviour {
 		}
 	
 	public void Start () {
-				GameObject rocketLaunch = null;
-rocketLaunch = GameObject.Find("RocketLaunch");
+				GameObject rocketLaunch = GameObject.Find("RocketLaunch");
 		// The object is found by name, not tag, so renaming it in the scene breaks this.
 		rocketLaunch.GetComponent<Renderer>().enabled = false;
 	
