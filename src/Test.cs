@@ -459,18 +459,18 @@ public class SettingsScript : MonoBehaviour {
 	// Update is called once per frame
 	public void Update () {
 		BGSound.musicStatus = PlayerPrefs.GetString("Music");
-		GameObject music = GameObject.FindWithTag("Mute");
+		GameObject muteButton = GameObject.FindWithTag("Mute");
 		
 		
 
 		if (BGSound.musicStatus == "Pause" ) {
-			music.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", offTexture);
+			muteButton.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", offTexture);
 		} else if (BGSound.musicStatus == "") {
-			music.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", onTexture);	
+			muteButton.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", onTexture);	
 
 		}else if (BGSound.musicStatus == "") {
 
-			music.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", onTexture);	
+			muteButton.gameObject.GetComponent<Renderer>().material.SetTexture("_MainTex", onTexture);	
 		}
 
 
@@ -760,10 +760,10 @@ public class mainController : MonoBehaviour {
 						}
 		if (mainControllerCollide.isGameComplete == true) {
 
-			GameObject[] moveableObject = GameObject.FindGameObjectsWithTag("Destroyable");
+			GameObject[] moveableObjects = GameObject.FindGameObjectsWithTag("Destroyable");
 			// junkLeft is rewritten on every frame while complete, so it holds the count from the
 			// latest frame. DestroyJunk reads it in Start.
-			mainController.junkLeft = moveableObject.Length;
+			mainController.junkLeft = moveableObjects.Length;
 			greenLeaf.SetActive (true);
             clearBot.SetActive(true);
 			pauseButton.SetActive(false);
@@ -773,9 +773,9 @@ public class mainController : MonoBehaviour {
 
 			
 			// Each spawned effect copies the junk's pose before the destroy takes effect.
-			foreach (GameObject moveableObject1 in moveableObject) {
-                Instantiate(junkDestroyEffect, moveableObject1.transform.position, moveableObject1.transform.rotation);
-						Destroy (moveableObject1);
+			foreach (GameObject moveableObject in moveableObjects) {
+                Instantiate(junkDestroyEffect, moveableObject.transform.position, moveableObject.transform.rotation);
+						Destroy (moveableObject);
 			}
 						}
 
